@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Common;
 using UnityEngine.UI;
-using Lean.Pool;
 
 /// <summary>
 /// Ball that loops a boy's four diagonal colliders in the order up, right, down, left, one impulse

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Common;
-using Lean.Pool;
 
 /// <summary>
 /// Lays out four child anchors in a diamond and maps each direction to the last child of its

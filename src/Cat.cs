@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lean.Pool;
 
 /// <summary>
 /// Collectible that adds one cat when the character touches it, unless this cat's name marks it as

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Common;
-using Lean.Pool;
 
 /// <summary>
 /// Cleaner that walks back and forth across its floor between two spawned border markers.

@@ -2,7 +2,6 @@ using System.ComponentModel.Design;
 using System.Reflection.Emit;
 using UnityEngine;
 using Common;
-using Lean.Pool;
 using UnityEngine.SceneManagement;
 
 /**

@@ -5,7 +5,6 @@ using LitJson;
 
 using System.IO;
 using UnityEngine.Purchasing;
-using Stores;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using LitJson;
 using JsonFx.Json;
+using JsonWriter = JsonFx.Json.JsonWriter;
 
 public class Serialization : MonoBehaviour {
 

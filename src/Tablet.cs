@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lean.Pool;
 
 /// <summary>
 /// Collectible tablet: adds one on contact with the character's big collider while events are

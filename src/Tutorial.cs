@@ -1,5 +1,4 @@
 using UnityEngine;
-using win8Utilities;
 using UnityEngine.UI;
 
 public class Tutorial : MonoBehaviour {

@@ -8,7 +8,6 @@ using DevToDev;
 
 
 using UnityEngine.Purchasing;
-using Stores;
 
 using UnityEngine.EventSystems;
 

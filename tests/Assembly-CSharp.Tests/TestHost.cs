@@ -1,0 +1,51 @@
+extern alias host;
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh engine and a new data folder (a temp copy of the player's
+/// StreamingAssets and an empty Data/), with logo's persistent save and services objects.
+/// </summary>
+public static class TestHost
+{
+    static bool registered;
+
+    public static void Start(string scene, bool keepData = false)
+    {
+        Host.Reset();
+        if (!keepData)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "granny-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data + "/Data");
+            Directory.CreateDirectory(data + "/StreamingAssets");
+            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "StreamingAssets")))
+            {
+                File.Copy(file, Path.Combine(data, "StreamingAssets", Path.GetFileName(file)));
+            }
+            Application.dataPath = data;
+        }
+        if (!registered)
+        {
+            host::Player.Scenes.RegisterAll();
+            registered = true;
+        }
+        SceneManager.LoadScene("logo");
+        Host.Frame();
+        if (scene != "logo")
+        {
+            SceneManager.LoadScene(scene);
+            Host.Frame();
+        }
+    }
+
+    public static void Tap(string name) { Assert.True(host::Player.Program.Tap(name), "no object " + name); Host.Frame(); }
+
+    public static void Wait(float seconds) => Host.Wait(seconds);
+
+    public static string Screen() => host::Player.Program.Screen();
+}
