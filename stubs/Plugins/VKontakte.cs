@@ -58,27 +58,7 @@ namespace com.telrevik.vk
             object answer = response == null
                 ? new Dictionary<string, object> { { "error", new Dictionary<string, object> { { "error_code", loggedIn ? 3 : 5 }, { "error_msg", "cannot answer " + method } } } }
                 : new Dictionary<string, object> { { "response", response } };
-            if (!answers)
-            {
-                var go = new UnityEngine.GameObject("vk_answers");
-                UnityEngine.Object.DontDestroyOnLoad(go);
-                answers = go.AddComponent<Answers>();
-            }
-            answers.due.Add(() => callback?.Invoke(answer));
-        }
-
-        static Answers answers;
-
-        // The plug-in's replies arrive from outside the game, on a later frame.
-        class Answers : UnityEngine.MonoBehaviour
-        {
-            internal readonly List<Action> due = new();
-            void Update()
-            {
-                Action[] now = due.ToArray();
-                due.Clear();
-                foreach (Action a in now) a();
-            }
+            Later.Run(() => callback?.Invoke(answer));
         }
     }
 }

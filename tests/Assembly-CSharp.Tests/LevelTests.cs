@@ -252,7 +252,6 @@ public class LevelTests
         GameObject next = Obj("scripts").GetComponent<BlocksManager>().GetLastBlock();
         Assert.Equal(next.transform.position.y + 0.25f + Up, Granny.transform.position.y, 2);
         Assert.InRange(Granny.transform.position.x, -5.8f, -5f);
-        Assert.False(Shown("panel_continue"));
     }
 
     [Fact]

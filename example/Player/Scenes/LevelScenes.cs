@@ -274,6 +274,7 @@ namespace Player
                 if (side == "left")
                 {
                     BallDiagonal throwBall = Build.Add<BallDiagonal>(Ball("ball_diagonal", anchor));
+                    throwBall.transform.localPosition = new Vector3(-0.23f, 1.4f, 0);
                     throwBall.boy = thrower.gameObject;
                     throwBall.smallCollider = thrower.transform.GetChild(2).gameObject;
                     thrower.ballDiagonal = throwBall;
