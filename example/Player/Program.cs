@@ -66,7 +66,7 @@ namespace Player
             return true;
         }
 
-        /// <summary>The scene, each shown panel with its texts and, in a level, the character and the counters.</summary>
+        /// <summary>The scene, each shown panel with its texts and buttons and, in a level, the character and the counters.</summary>
         public static string Screen()
         {
             var text = new StringBuilder();
@@ -75,7 +75,8 @@ namespace Player
             {
                 if (!Shown(group.transform)) continue;
                 var texts = group.GetComponentsInChildren<Text>().Where(t => t.text != "" && Owner(t.transform) == group.transform && Shown(t.transform)).Select(t => t.text.Replace("\n", " "));
-                text.AppendLine("[" + group.name + "] " + string.Join(" | ", texts));
+                var buttons = group.GetComponentsInChildren<Button>().Where(b => b.interactable && Owner(b.transform) == group.transform && Shown(b.transform)).Select(b => b.name);
+                text.AppendLine("[" + group.name + "] " + string.Join(" | ", texts) + (buttons.Any() ? "  (tap: " + string.Join(", ", buttons) + ")" : ""));
             }
             CharacterFSMManager character = UnityEngine.Object.FindObjectOfType<CharacterFSMManager>();
             if (character && character.GetCurrentState() != null)

@@ -11,13 +11,6 @@ public class LevelTests
 {
     const float Up = 1.235f;
 
-    /// <summary>Host.Reset skips OnDisable, so the static events of the last test's objects are dropped first.</summary>
-    static void Level(string scene)
-    {
-        foreach (FieldInfo f in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)))
-            if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral) f.SetValue(null, null);
-        TestHost.Start(scene);
-    }
 
     static GameObject Obj(string name) => GameObject.Find(name);
     static GameObject Granny => Obj("character");
@@ -32,7 +25,7 @@ public class LevelTests
     [Fact]
     public void Tutorial1ShowsHintOneWithTimeStoppedThenHintTwo()
     {
-        Level("tutorial_1");
+        TestHost.Start("tutorial_1");
         Assert.Equal(Row("str_tutorial_1"), Hint);
         Assert.Equal(0f, Time.timeScale);
         TestHost.Tap("button_tutorial");
@@ -49,7 +42,7 @@ public class LevelTests
     [Fact]
     public void FinishingTutorial3MovesTheCurrentLevelToTest()
     {
-        Level("tutorial_3");
+        TestHost.Start("tutorial_3");
         Taps("button_down", "button_down", "button_left", "button_tutorial");
         TestHost.Wait(6f);
         Assert.Equal(Row("str_tutorial_7"), Hint);
@@ -64,7 +57,7 @@ public class LevelTests
     [Fact]
     public void DirectionTapsLayTilesThatTheGrannyWalksOnto()
     {
-        Level("test");
+        TestHost.Start("test");
         Taps("button_down", "button_down");
         Assert.Equal(28, TileManager.GetCurrentTileCount());
         Assert.True(Has(-2.25f, -0.75f, "tile_v_0(Clone)"));
@@ -77,7 +70,7 @@ public class LevelTests
     [Fact]
     public void CatAndTabletPickUpsCount()
     {
-        Level("test");
+        TestHost.Start("test");
         TestHost.Wait(1.5f);
         Assert.Equal(1, GameManager.GetCats());
         Assert.Equal(1, GameManager.GetTablets());
@@ -88,7 +81,7 @@ public class LevelTests
     [Fact]
     public void WithAWeaponTheCleaningLadyIsFoughtAndThrownAway()
     {
-        Level("test");
+        TestHost.Start("test");
         GameObject cleaning = Obj("cleaning");
         Taps("button_right", "button_right", "button_right");
         TestHost.Wait(2f);
@@ -102,7 +95,7 @@ public class LevelTests
     [Fact]
     public void WithoutAWeaponTheGrannyDiesOnTheCleaningLady()
     {
-        Level("test");
+        TestHost.Start("test");
         Obj("speaker").SetActive(false);
         Taps("button_right", "button_right", "button_right");
         TestHost.Wait(5f);
@@ -113,7 +106,7 @@ public class LevelTests
     [Fact]
     public void AFallEndsInTheFallDeath()
     {
-        Level("test");
+        TestHost.Start("test");
         TestHost.Wait(2.5f);
         Assert.Equal(S.fall, State);
         TestHost.Wait(2f);
@@ -124,7 +117,7 @@ public class LevelTests
     [Fact]
     public void RowsPassingTheTopAreRecycledBelow()
     {
-        Level("test");
+        TestHost.Start("test");
         Taps(Enumerable.Repeat("button_down", 14).ToArray());
         TestHost.Wait(7f);
         float last = CellManager.GetLastPosition();
@@ -136,7 +129,7 @@ public class LevelTests
     [Fact]
     public void TheChosenTileSkinIsTheOneLaid()
     {
-        Level("logo");
+        TestHost.Start("logo");
         GlobalManager.SetCurrentTileSkin(3);
         SceneManager.LoadScene("test");
         Host.Frame();
@@ -147,7 +140,7 @@ public class LevelTests
     [Fact]
     public void PlacementCasesOfTheDirectionButtons()
     {
-        Level("test");
+        TestHost.Start("test");
         Taps("button_right", "button_right");
         Assert.True(Has(-1.75f, 0.25f, "tile_h_0") && Has(-1.25f, 0.25f, "tile_h_0"));
         TestHost.Tap("button_right");
@@ -163,7 +156,7 @@ public class LevelTests
     [Fact]
     public void DirectionChoicesFollowTheCellAndStopAtBorders()
     {
-        Level("test");
+        TestHost.Start("test");
         TestHost.Wait(0.5f);
         Assert.Equal(S.moveRight, State);
         foreach (var (x, direction, expected) in new[] { (6.25f, Vector2.down, S.moveDown), (8.25f, Vector2.right, S.deathBorder) })
@@ -179,7 +172,7 @@ public class LevelTests
     [Fact]
     public void CharacterStateTransitions()
     {
-        Level("test");
+        TestHost.Start("test");
         var states = new CharacterStates();
         S Next(S from, Events.Types e, float dx = 1f, float dy = 0f) => states.GetState(from).EventHandler(states, e, new Vector2(dx, dy)).GetStateType();
         Assert.Equal(S.moveRight, Next(S.stay, Events.Types.SetDirectoryRight));
@@ -201,7 +194,7 @@ public class LevelTests
     [Fact]
     public void BlocksChainBelowOneAnother()
     {
-        Level("test");
+        TestHost.Start("test");
         BlocksManager blocks = Obj("scripts").GetComponent<BlocksManager>();
         GameObject first = blocks.GetLastBlock();
         GameObject next = blocks.GetNextBlock();
@@ -219,7 +212,7 @@ public class LevelTests
     [Fact]
     public void WeaponIsHeldUntilUsedAndNotPickedUpTwice()
     {
-        Level("test");
+        TestHost.Start("test");
         GameObject speaker = Obj("speaker");
         speaker.GetComponent<Weapon>().number = 2;
         EventGetWeapon.Publish(2);
@@ -234,7 +227,7 @@ public class LevelTests
     [Fact]
     public void ContinueForTabletsNeeds25AndSetsTheGrannyOnTheNextBlock()
     {
-        Level("test");
+        TestHost.Start("test");
         GlobalManager.ChangePlayerTablets(-GlobalManager.GetPlayerTablets());
         TestHost.Wait(4.5f);
         Assert.True(Shown("panel_continue"));
@@ -257,7 +250,7 @@ public class LevelTests
     [Fact]
     public void ContinueByRewardedVideo()
     {
-        Level("test");
+        TestHost.Start("test");
         TestHost.Wait(4.5f);
         int tablets = GlobalManager.GetPlayerTablets() - GameManager.GetTablets();
         TestHost.Tap("button_continue_ads");
@@ -270,7 +263,7 @@ public class LevelTests
     [Fact]
     public void ClosingTheContinuePanelEndsTheRunInReplay()
     {
-        Level("test");
+        TestHost.Start("test");
         TestHost.Wait(4.5f);
         TestHost.Tap("button_continue_close");
         TestHost.Wait(2f);

@@ -18,19 +18,10 @@ public class ReplayVkTests
     static void Press(string name) { TestHost.Tap(name); TestHost.Wait(0.5f); }
 
     // A fresh app: no handlers left on the scripts' static events by earlier tests' objects, nobody signed in.
-    static void Fresh(string scene)
-    {
-        foreach (System.Type t in typeof(GlobalManager).Assembly.GetTypes())
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(System.Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-        FB.LogOut();
-        VKontakte.logout();
-        TestHost.Start(scene);
-    }
 
     static void Replay(int runCats = 0, int bestCats = 0)
     {
-        Fresh("logo");
+        TestHost.Start("logo");
         typeof(GameManager).GetField("cats", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, runCats);
         GlobalManager.ChangePlayerCats(bestCats);
         SceneManager.LoadScene("replay");
@@ -39,7 +30,7 @@ public class ReplayVkTests
 
     static VkontakteUIManager Vk()
     {
-        Fresh("menu");
+        TestHost.Start("menu");
         TestHost.Wait(0.5f);
         Press("VkWindow");
         Assert.True(SceneManager.GetSceneByName("vk").isLoaded);

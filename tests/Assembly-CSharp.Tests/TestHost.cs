@@ -1,6 +1,8 @@
 extern alias host;
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -8,7 +10,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from a fresh engine and a new data folder (a temp copy of the player's
+/// Each test starts as a fresh process would: a fresh engine, no handlers left on the scripts'
+/// static events, signed out of Facebook and VK, a new data folder (a temp copy of the player's
 /// StreamingAssets and an empty Data/), with logo's persistent save and services objects.
 /// </summary>
 public static class TestHost
@@ -18,6 +21,10 @@ public static class TestHost
     public static void Start(string scene, bool keepData = false)
     {
         Host.Reset();
+        foreach (FieldInfo f in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsLiteral) f.SetValue(null, null);
+        Facebook.Unity.FB.LogOut();
+        com.telrevik.vk.VKontakte.logout();
         if (!keepData)
         {
             string data = Path.Combine(Path.GetTempPath(), "granny-test-" + Guid.NewGuid().ToString("N"));

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using B = Interface.Buttons;
 using E = Game.elementType;
 
@@ -64,13 +63,14 @@ namespace Player
         {
             GameObject scripts = Level(out MapManager map, out _);
             Build.Obj("Chartboost", null, typeof(ModelChartboost));
+            Build.Obj("EventSystem", null, typeof(UnityEngine.EventSystems.EventSystem));
             BlocksManager blocks = Build.Add<BlocksManager>(scripts);
             blocks.blocksPrefabs = new[] { Block(map) };
         }
 
         static GameObject Level(out MapManager map, out GameObject ui)
         {
-            FloorManager.ResetStatic();
+            FloorManager.ResetStatic(); // the floor count is static; the game's loaders clear it too
             Build.Obj("gameplay_mus", null, typeof(AudioSource), typeof(GameplayMus));
             GameObject sound = Build.Obj("sounds", null, typeof(SoundManager));
             foreach (string name in sounds) Build.Obj(name, sound, typeof(AudioSource));
