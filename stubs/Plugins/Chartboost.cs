@@ -1,4 +1,4 @@
-// Stands in for the Chartboost SDK (ChartboostSDK): one cached in-play ad with a blank 256x256 icon.
+// Stands in for the Chartboost SDK (ChartboostSDK): one cached in-play ad with a blank 256x256 icon; shows logged, clicks counted.
 using System;
 using UnityEngine;
 
@@ -18,7 +18,8 @@ namespace ChartboostSDK
     {
         public Texture2D appIcon = new Texture2D(256, 256);
         public void show() => Debug.Log("[Chartboost] in-play shown");
-        public void click() => Debug.Log("[Chartboost] in-play clicked");
+        public int clicks;
+        public void click() { clicks++; Debug.Log("[Chartboost] in-play clicked"); }
     }
 
     public static class Chartboost

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using ChartboostSDK;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -264,9 +266,30 @@ public class LevelTests
     public void ClosingTheContinuePanelEndsTheRunInReplay()
     {
         TestHost.Start("test");
+        GoogleGamesHandler.AuthenticateGoogleServices();
+        PlayGamesPlatform.AchievementSteps.Clear();
         TestHost.Wait(4.5f);
         TestHost.Tap("button_continue_close");
         TestHost.Wait(2f);
         Assert.StartsWith("replay", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, PlayGamesPlatform.AchievementSteps["YOUR_ACHIEVEMENT_5_CATS_ID"]);
+        Assert.Equal(1, PlayGamesPlatform.AchievementSteps["YOUR_ACHIEVEMENT_100_TABLETS_ID"]);
+    }
+
+    [Fact]
+    public void NativeAdShownEveryOtherTimeAndClicked()
+    {
+        TestHost.Start("test");
+        GameObject native = Obj("native_ads");
+        Assert.NotNull(native.GetComponent<SpriteRenderer>().sprite);
+        CBInPlay ad = Chartboost.getInPlay(CBLocation.Default);
+        int clicks = ad.clicks;
+        TestHost.Tap("native_ads");
+        TestHost.Tap("native_ads");
+        Assert.Equal(clicks + 1, ad.clicks);
+        native.SetActive(false);
+        native.SetActive(true);
+        Assert.Null(native.GetComponent<SpriteRenderer>().sprite);
+        Assert.False(native.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
     }
 }
