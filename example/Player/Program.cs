@@ -83,7 +83,7 @@ namespace Player
             {
                 Vector3 p = character.transform.position;
                 text.AppendLine("granny " + character.GetCurrentState().GetStateType() + " at (" + p.x.ToString("0.00") + ", " + p.y.ToString("0.00") + ")"
-                    + " tiles " + GameManager.GetTiles() + " cats " + GameManager.GetCats() + " tablets " + GameManager.GetTablets() + (Time.timeScale == 0f ? " paused" : ""));
+                    + " laid " + GameManager.GetTiles() + " cats " + GameManager.GetCats() + " tablets " + GameManager.GetTablets() + (Time.timeScale == 0f ? " paused" : ""));
             }
             return text.ToString();
         }

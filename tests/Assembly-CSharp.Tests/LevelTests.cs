@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 using S = CharacterStates.types;
 
 public class LevelTests
@@ -14,10 +15,8 @@ public class LevelTests
     const float Up = 1.235f;
 
 
-    static GameObject Obj(string name) => GameObject.Find(name);
     static GameObject Granny => Obj("character");
     static S State => Granny.GetComponent<CharacterFSMManager>().GetCurrentState().GetStateType();
-    static bool Shown(string panel) => Obj(panel).GetComponent<CanvasGroup>().alpha > 0f;
     static string Row(string id) => Obj("scripts").GetComponent<GameXmlParser>().GetRowText(id);
     static string Hint => Obj("text_tutorial").GetComponent<Text>().text;
     static bool Has(float x, float y, string name) => Common.Methods.IsIntersect(new Vector2(x, y), name);

@@ -7,14 +7,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class ReplayVkTests
 {
-    static GameObject Obj(string name) => GameObject.Find(name);
-    static string Label(string name) => Obj(name).GetComponent<Text>().text;
-    static bool Shown(string panel) => Obj(panel).GetComponent<CanvasGroup>().alpha > 0f;
     static string Row(string key) => Obj("UI").GetComponent<GameXmlParser>().GetRowText(key);
-    static string Scene => SceneManager.GetActiveScene().name;
     static void Press(string name) { TestHost.Tap(name); TestHost.Wait(0.5f); }
 
     // A fresh app: no handlers left on the scripts' static events by earlier tests' objects, nobody signed in.
@@ -54,15 +51,15 @@ public class ReplayVkTests
         Replay();
         Press("Replay");
         TestHost.Wait(0.5f);
-        Assert.Equal("test", Scene);
+        Assert.Equal("test", ActiveScene);
         Replay();
         Press("Home");
         TestHost.Wait(0.5f);
-        Assert.Equal("menu", Scene);
+        Assert.Equal("menu", ActiveScene);
         Replay();
         Host.PressKey(KeyCode.Escape);
         TestHost.Wait(0.5f);
-        Assert.Equal("menu", Scene);
+        Assert.Equal("menu", ActiveScene);
     }
 
     [Fact]
@@ -167,7 +164,7 @@ public class ReplayVkTests
         Press("vk_back");
         TestHost.Wait(0.2f);
         Assert.False(SceneManager.GetSceneByName("vk").isLoaded);
-        Assert.Equal("menu", Scene);
+        Assert.Equal("menu", ActiveScene);
     }
 
     [Fact]

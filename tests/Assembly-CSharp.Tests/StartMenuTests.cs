@@ -7,13 +7,10 @@ using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 public class StartMenuTests
 {
-    static GameObject Obj(string name) => GameObject.Find(name);
-    static string Label(string name) => Obj(name).GetComponent<Text>().text;
-    static bool Shown(string panel) => Obj(panel).GetComponent<CanvasGroup>().alpha > 0f;
-    static string Scene => SceneManager.GetActiveScene().name;
     static void Press(string name) { TestHost.Tap(name); TestHost.Wait(0.4f); }
 
     static JsonData SaveFile()
@@ -29,15 +26,15 @@ public class StartMenuTests
         TestHost.Wait(2.5f);
         TestHost.Tap("logo");
         TestHost.Wait(1.1f);
-        Assert.Equal("cutscene", Scene);
+        Assert.Equal("cutscene", ActiveScene);
         Obj("skip").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("loading_noise", Scene);
+        Assert.Equal("loading_noise", ActiveScene);
         TestHost.Wait(0.2f);
-        Assert.Equal("screensaver", Scene);
+        Assert.Equal("screensaver", ActiveScene);
         Assert.False(Shown("panel_error"));
         TestHost.Tap("play");
         TestHost.Wait(0.2f);
-        Assert.Equal("menu", Scene);
+        Assert.Equal("menu", ActiveScene);
     }
 
     [Fact]
@@ -100,7 +97,7 @@ public class StartMenuTests
         Press("Play");
         Assert.False(Obj("Play").GetComponent<Button>().interactable);
         TestHost.Wait(2.5f);
-        Assert.Equal("tutorial_1", Scene);
+        Assert.Equal("tutorial_1", ActiveScene);
     }
 
     [Fact]

@@ -55,4 +55,9 @@ public static class TestHost
     public static void Wait(float seconds) => Host.Wait(seconds);
 
     public static string Screen() => host::Player.Program.Screen();
+
+    public static GameObject Obj(string name) => GameObject.Find(name);
+    public static string Label(string name) => Obj(name).GetComponent<UnityEngine.UI.Text>().text;
+    public static bool Shown(string panel) => Obj(panel).GetComponent<CanvasGroup>().alpha > 0f;
+    public static string ActiveScene => SceneManager.GetActiveScene().name;
 }
