@@ -158,6 +158,11 @@ public class StartMenuTests
         Assert.False(touch.isPlaying);
         Assert.Equal(1f, Obj("menu_mus").GetComponent<AudioSource>().volume);
         Assert.Equal(Color.white, Obj("Music").GetComponent<Image>().color);
+        Press("Support");
+        Assert.Contains("http://studio.example/game-support/", Application.OpenedUrls);
+        Host.PressKey(KeyCode.Escape);
+        TestHost.Wait(0.4f);
+        Assert.False(Shown("panel_options"));
     }
 
     [Fact]
