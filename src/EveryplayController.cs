@@ -10,7 +10,7 @@ public class EveryplayController : MonoBehaviour
 		EveryplayFaceCamInit();
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
 		Everyplay.FaceCamRecordingPermission -= FaceCamRecordingPermission;
 		Everyplay.RecordingStarted -= RecordingStarted;

@@ -96,6 +96,7 @@ public class VKHandler : MonoBehaviour
                 {"link", link},
                 {"imageRes", imageRes}
             });
+        EventHideInterfacePanel.Publish(Interface.Panels.Wait, "vkshare", true);
     }
 
     public void GetInviteList()

@@ -141,6 +141,7 @@ public class ReplayVkTests
         Assert.Equal(shares + 1, VKontakte.Shares.Count);
         Assert.Equal(Row("str_game_name"), VKontakte.Shares.Last()["gameName"]);
         Assert.Contains("9", (string)VKontakte.Shares.Last()["message"]);
+        Assert.True(Shown("panel_success"));
     }
 
     [Fact]
