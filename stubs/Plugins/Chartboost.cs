@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace ChartboostSDK
 {
-    public enum CBImpressionError { Internal, NoAdFound }
+    public enum CBImpressionError { }
 
     public class CBLocation
     {

@@ -16,7 +16,6 @@ namespace DevToDev
 
     public static class Analytics
     {
-        public static void Initialize(string appKey, string secretKey) => Debug.Log("[DevToDev] Initialize " + appKey);
         public static void Tutorial(int step) => Debug.Log("[DevToDev] Tutorial " + step);
         public static void CustomEvent(string eventName, CustomEventParams eventParams) => Debug.Log("[DevToDev] CustomEvent " + eventName + " " + eventParams);
         public static void SocialNetworkConnect(SocialNetwork network) => Debug.Log("[DevToDev] SocialNetworkConnect " + network);

@@ -8,17 +8,16 @@ namespace Facebook.Unity
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public interface IResult { string Error { get; } string RawResult { get; } }
     public interface IGraphResult : IResult { }
     public interface IShareResult : IResult { }
-    public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
+    public interface ILoginResult : IResult { }
     public interface IAccessTokenRefreshResult : IResult { AccessToken AccessToken { get; } }
 
     public class AccessToken
     {
-        public string UserId { get; set; }
         public DateTime ExpirationTime { get; set; }
     }
 
@@ -48,8 +47,8 @@ namespace Facebook.Unity
 
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            token = new AccessToken { UserId = StandInAccount.Id, ExpirationTime = DateTime.Now.AddDays(60) };
-            callback?.Invoke(new Result { AccessToken = token, RawResult = JsonMapper.ToJson(new Dictionary<string, object> { { "user_id", token.UserId } }) });
+            token = new AccessToken { ExpirationTime = DateTime.Now.AddDays(60) };
+            callback?.Invoke(new Result { AccessToken = token, RawResult = JsonMapper.ToJson(new Dictionary<string, object> { { "user_id", StandInAccount.Id } }) });
         }
 
         public static void LogOut() => token = null;

@@ -55,8 +55,6 @@ namespace GooglePlayGames
         class LocalUser : ILocalUser
         {
             public bool authenticated { get; private set; }
-            public string userName => StandInAccount.Name;
-            public string id => StandInAccount.Id;
 
             public void Authenticate(Action<bool> callback)
             {

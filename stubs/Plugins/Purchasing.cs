@@ -7,8 +7,8 @@ using System.Linq;
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
     public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IStoreListener
@@ -85,7 +85,7 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<Product> products = new List<Product>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
+        public static ConfigurationBuilder Instance(IPurchasingModule first) => new ConfigurationBuilder();
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {

@@ -29,10 +29,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
         public static void DontDestroyOnLoad(Object obj) => Host.Go(obj).transform.root.gameObject.SetScene(SceneManagement.SceneManager.persistent);
-        public static T Instantiate<T>(T original) where T : Object => Host.Clone(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Clone(original, null, null, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Host.Clone(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Host.Clone(original, position, rotation, parent);
+        public static T Instantiate<T>(T original) where T : Object => Host.Clone(original, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Host.Clone(original, position, rotation);
         public static Object[] FindObjectsOfType(Type type) => Host.LiveComponents().Where(type.IsInstanceOfType).ToArray<Object>();
         public static T[] FindObjectsOfType<T>() where T : Object => Host.LiveComponents().OfType<T>().ToArray();
         public static T FindObjectOfType<T>() where T : Object => Host.LiveComponents().OfType<T>().FirstOrDefault();
@@ -81,7 +79,6 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.comps.OfType<T>()).ToArray();
         public T GetComponentInParent<T>()
@@ -97,7 +94,6 @@ namespace UnityEngine
             foreach (Transform child in transform.kids.ToArray())
                 foreach (GameObject g in child.gameObject.Tree(includeInactive)) yield return g;
         }
-        public bool CompareTag(string t) => tag == t;
         public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -118,7 +114,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
@@ -153,14 +148,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because " + name + " is inactive");
                 return null;
             }
-            var c = new Coroutine { owner = this, routine = routine };
+            var c = new Coroutine { owner = this };
             c.stack.Push(routine);
             Host.coroutines.Add(c);
             Host.Step(c);
             return c;
         }
-        public void StopCoroutine(IEnumerator routine) => Host.coroutines.RemoveAll(c => c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
         public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.owner == (object)this);
     }
 
@@ -219,19 +212,17 @@ namespace UnityEngine
             }
             if (wasLive != go.Live) Host.SyncTree(go);
         }
-        public Transform Find(string n)
+        public Transform FindChild(string n)
         {
             Transform t = this;
             foreach (string part in n.Split('/')) if ((t = t.kids.FirstOrDefault(k => k.name == part)) == null) return null;
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
     }
 
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float until;
         internal int frame;

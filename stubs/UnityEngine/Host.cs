@@ -221,20 +221,19 @@ namespace UnityEngine
             g.transform.up?.kids.Remove(g.transform);
         }
 
-        internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation, Transform parent) where T : Object
+        internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
         {
             GameObject src = Go(original);
             var map = new Dictionary<Object, Object>();
             building++;
             try
             {
-                Copy(src, parent ? parent.gameObject.scene : SceneManager.Target, null, map);
+                Copy(src, SceneManager.Target, null, map);
                 foreach (var pair in map) if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, c.GetType());
             }
             finally { building--; }
             var root = (GameObject)map[src];
             root.name = src.name + "(Clone)";
-            if (parent) root.transform.SetParent(parent, false);
             if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation.Value; }
             SyncTree(root);
             return (T)map[original];

@@ -10,8 +10,8 @@ namespace UnityEngine
     public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Russian, Spanish }
-    public enum KeyCode { None, Escape = 27 }
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum KeyCode { Escape = 27 }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     public static class Application
     {
@@ -85,7 +85,6 @@ namespace UnityEngine
     {
         internal static readonly List<Animator> all = new List<Animator>();
         public Animator() => all.Add(this);
-        public float speed = 1;
         public AnimatorUpdateMode updateMode;
         Dictionary<string, List<(float time, string message)>> clips = new Dictionary<string, List<(float, string)>>();
         [NonSerialized] string state;
@@ -109,7 +108,7 @@ namespace UnityEngine
         internal void Advance()
         {
             if (!enabled || events.Count == 0) return;
-            elapsed += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime) * speed;
+            elapsed += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
             while (events.Count > 0 && events[0].time <= elapsed + 1e-5f && this)
             {
                 string message = events[0].message;
@@ -119,33 +118,24 @@ namespace UnityEngine
         }
     }
 
-    public class AudioClip : Object { }
-
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        public bool mute, loop;
-        public AudioClip clip;
         [NonSerialized] bool playing;
         public bool isPlaying => playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
     }
 
     public class WWW
     {
         public bool isDone => true;
-        public string error { get; }
         public byte[] bytes { get; } = new byte[0];
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
         public Texture2D texture => new Texture2D(2, 2);
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (path.Contains("://")) error = "no network";
-            else if (File.Exists(path)) bytes = File.ReadAllBytes(path);
-            else error = "file not found: " + path;
+            if (!path.Contains("://") && File.Exists(path)) bytes = File.ReadAllBytes(path);
         }
     }
 

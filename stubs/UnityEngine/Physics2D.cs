@@ -63,7 +63,6 @@ namespace UnityEngine
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
         public void Sleep() { asleep = true; v = force = Vector2.zero; angularVelocity = torque = 0; }
-        public void WakeUp() => asleep = false;
         public void MovePosition(Vector2 p) { target = p; asleep = false; }
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -71,10 +70,10 @@ namespace UnityEngine
             if (mode == ForceMode2D.Force) force += f; else v += f / mass;
         }
         public void AddRelativeForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force) => AddForce(transform.rotation * (Vector3)f, mode);
-        public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
+        public void AddTorque(float t)
         {
             asleep = false;
-            if (mode == ForceMode2D.Force) torque += t; else angularVelocity += t / mass * Mathf.Rad2Deg;
+            torque += t;
         }
 
         internal void Integrate(float dt)

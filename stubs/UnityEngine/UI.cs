@@ -41,7 +41,6 @@ namespace UnityEngine
     public class SpriteRenderer : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
         public bool flipX;
     }
 
@@ -74,10 +73,7 @@ namespace UnityEngine.UI
         public int fontSize = 14;
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite;
-    }
+    public class Image : Graphic { }
 
     public class RawImage : Graphic
     {
@@ -97,7 +93,7 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public float value, size = 1;
+        public float value;
     }
 }
 
@@ -111,7 +107,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current => Object.FindObjectOfType<EventSystem>();
         public void RaycastAll(PointerEventData data, List<RaycastResult> results)
         {
-            if (Hit?.Invoke(data) is GameObject g && g) results.Add(new RaycastResult { gameObject = g });
+            if (Hit?.Invoke(data) is GameObject g && g) results.Add(new RaycastResult());
         }
     }
 
@@ -121,8 +117,5 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) { }
     }
 
-    public struct RaycastResult
-    {
-        public GameObject gameObject { get; set; }
-    }
+    public struct RaycastResult { }
 }
