@@ -65,6 +65,15 @@ namespace Player
             return go.AddComponent<InterfacePanel>();
         }
 
+        /// <summary>A panel whose message Text comes second after a title when titled (the scripts read Texts by index).</summary>
+        public static InterfacePanel MessagePanel(string name, GameObject parent, bool titled = true)
+        {
+            InterfacePanel panel = Panel(name, parent);
+            if (titled) Text(name + "_title", panel.gameObject, "");
+            Text(name + "_text", panel.gameObject, "");
+            return panel;
+        }
+
         /// <summary>An InterfaceButton: a click plays its touch clip, which ends in TouchAnimEnd.</summary>
         public static InterfaceButton UIButton(string name, GameObject parent, Interface.Buttons type, int parameter = 0)
         {

@@ -148,13 +148,9 @@ namespace Player
             Build.Text("panel_pause_title", panel, "str_game_pause");
             Build.UIButton("button_resume", panel, B.Resume);
             Build.UIButton("button_menu", panel, B.Menu);
-            panel = (gui.panelWait = Build.Panel("panel_wait", ui)).gameObject;
-            Build.Text("panel_wait_title", panel, "");
-            Build.Text("panel_wait_text", panel, "");
-            panel = (gui.panelError = Build.Panel("panel_error", ui)).gameObject;
-            Build.Text("panel_error_title", panel, "");
-            Build.Text("panel_error_text", panel, "");
-            Build.UIButton("button_error_back", panel, B.BackToMenu);
+            gui.panelWait = Build.MessagePanel("panel_wait", ui);
+            gui.panelError = Build.MessagePanel("panel_error", ui);
+            Build.UIButton("button_error_back", gui.panelError.gameObject, B.BackToMenu);
             StartScenes.LoadingPanel(ui);
 
             Indicator indicator = Build.Obj("indicator", null, typeof(SpriteRenderer), typeof(Indicator)).GetComponent<Indicator>();

@@ -68,13 +68,9 @@ namespace Player
             Btn("CreditsBack", credits, B.BackToMenu);
 
             // wait and error read their second Text, buy-skin, info and no-tablets their first
-            GameObject wait = (m.panelWait = Build.Panel("panel_wait", ui)).gameObject;
-            Build.Text("panel_wait_title", wait, "");
-            Build.Text("panel_wait_text", wait, "");
-            GameObject error = (m.panelError = Build.Panel("panel_error", ui)).gameObject;
-            Build.Text("panel_error_title", error, "");
-            Build.Text("panel_error_text", error, "");
-            Btn("ErrorBack", error, B.BackToMenu);
+            m.panelWait = Build.MessagePanel("panel_wait", ui);
+            m.panelError = Build.MessagePanel("panel_error", ui);
+            Btn("ErrorBack", m.panelError.gameObject, B.BackToMenu);
             GameObject buySkin = (m.panelBuySkin = Build.Panel("panel_buy_skin", ui)).gameObject;
             Build.Text("panel_buy_skin_text", buySkin, "");
             Btn("Yes", buySkin, B.Yes);

@@ -34,18 +34,9 @@ namespace Player
             m.panelShare = Build.Panel("panel_share", ui);
             m.buttonShareFb = Build.UIButton("ShareFacebook", m.panelShare.gameObject, Interface.Buttons.ShareFacebook).gameObject;
             m.buttonShareVk = Build.UIButton("ShareVkontakte", m.panelShare.gameObject, Interface.Buttons.ShareVkontakte).gameObject;
-            m.panelWait = MessagePanel("panel_wait", ui, true);
-            m.panelError = MessagePanel("panel_error", ui, true);
-            m.panelSucceess = MessagePanel("panel_success", ui, false);
-        }
-
-        // A panel whose message Text comes second after a title when titled (the scripts read Texts by index).
-        public static InterfacePanel MessagePanel(string name, GameObject parent, bool titled)
-        {
-            InterfacePanel p = Build.Panel(name, parent);
-            if (titled) Build.Text(name + "_title", p.gameObject, "");
-            Build.Text(name + "_text", p.gameObject, "");
-            return p;
+            m.panelWait = Build.MessagePanel("panel_wait", ui, true);
+            m.panelError = Build.MessagePanel("panel_error", ui, true);
+            m.panelSucceess = Build.MessagePanel("panel_success", ui, false);
         }
     }
 }

@@ -60,9 +60,7 @@ namespace Player
         {
             GameObject ui = Build.Obj("UI", null, typeof(CanvasGroup));
             Build.Text("title", ui, "str_game_name");
-            InterfacePanel error = Build.Panel("panel_error", ui);
-            Build.Text("panel_error_title", error.gameObject, "");
-            Build.Text("panel_error_text", error.gameObject, "");
+            InterfacePanel error = Build.MessagePanel("panel_error", ui);
             ButtonPlay play = null;
             play = Build.Add<ButtonPlay>(Build.Button("play", ui, () => play.Click()).gameObject);
             // after the panel: ScreensaverUIManager.Awake shows it through GameXmlParser.UpdateText

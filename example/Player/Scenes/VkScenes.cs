@@ -41,9 +41,9 @@ namespace Player
             m.panelInvite = Build.Panel("vk_panel_invite", ui);
             Build.Obj("UI_panel_vk_invite_scrollbar", m.panelInvite.gameObject, typeof(Scrollbar));
             m.inviteList = Build.Obj("vk_invite_list", m.panelInvite.gameObject, typeof(RectTransform)).GetComponent<RectTransform>();
-            m.panelWait = ReplayScenes.MessagePanel("vk_panel_wait", ui, true);
-            m.panelError = ReplayScenes.MessagePanel("vk_panel_error", ui, true);
-            m.panelSucceess = ReplayScenes.MessagePanel("vk_panel_success", ui, false);
+            m.panelWait = Build.MessagePanel("vk_panel_wait", ui, true);
+            m.panelError = Build.MessagePanel("vk_panel_error", ui, true);
+            m.panelSucceess = Build.MessagePanel("vk_panel_success", ui, false);
 
             GameObject b = Build.Prefab("vk_invite_button", typeof(RectTransform), typeof(Button), typeof(Animator), typeof(InterfaceButton));
             b.GetComponent<Animator>().AddClip("touch_button_1", 0.2f, "TouchAnimEnd");
