@@ -61,7 +61,7 @@ namespace Player
             GameObject target = GameObject.Find(name);
             if (!target) return false;
             Button button = target.GetComponent<Button>();
-            if (button) { if (button.interactable) button.onClick.Invoke(); }
+            if (button) { if (button.interactable && Clickable(target.transform)) button.onClick.Invoke(); }
             else target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
             return true;
         }
@@ -75,7 +75,7 @@ namespace Player
             {
                 if (!Shown(group.transform)) continue;
                 var texts = group.GetComponentsInChildren<Text>().Where(t => t.text != "" && Owner(t.transform) == group.transform && Shown(t.transform)).Select(t => t.text.Replace("\n", " "));
-                var buttons = group.GetComponentsInChildren<Button>().Where(b => b.interactable && Owner(b.transform) == group.transform && Shown(b.transform)).Select(b => b.name);
+                var buttons = group.GetComponentsInChildren<Button>().Where(b => b.interactable && Owner(b.transform) == group.transform && Shown(b.transform) && Clickable(b.transform)).Select(b => b.name);
                 text.AppendLine("[" + group.name + "] " + string.Join(" | ", texts) + (buttons.Any() ? "  (tap: " + string.Join(", ", buttons) + ")" : ""));
             }
             CharacterFSMManager character = UnityEngine.Object.FindObjectOfType<CharacterFSMManager>();
@@ -100,6 +100,17 @@ namespace Player
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
                 if (group && group.alpha <= 0f) return false;
+            }
+            return true;
+        }
+
+        /// <summary>As in Unity, a Button takes no click under a CanvasGroup that is not interactable or does not block raycasts.</summary>
+        static bool Clickable(Transform t)
+        {
+            for (; t; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group && !(group.interactable && group.blocksRaycasts)) return false;
             }
             return true;
         }

@@ -38,6 +38,11 @@ public class LevelTests
         TestHost.Wait(0.3f);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown("panel_tutorial"));
+        TestHost.Tap("button_pause");
+        TestHost.Wait(0.3f);
+        TestHost.Tap("button_tutorial");
+        TestHost.Wait(0.3f);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
@@ -120,11 +125,14 @@ public class LevelTests
     {
         TestHost.Start("test");
         Taps(Enumerable.Repeat("button_down", 14).ToArray());
-        TestHost.Wait(7f);
+        TestHost.Wait(2f);
+        for (int i = 0; i < 20; i++) { TestHost.Wait(0.5f); Taps("button_down", "button_down"); }
         float last = CellManager.GetLastPosition();
         Assert.True(last < -14.75f);
         Assert.True(Has(0.25f, last, "cell(Clone)"));
         Assert.False(Has(0.25f, 3.25f, "cell(Clone)"));
+        Assert.True(Granny.transform.position.y < -16f);
+        Assert.NotEqual(S.deathBorder, State);
     }
 
     [Fact]

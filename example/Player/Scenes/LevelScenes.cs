@@ -100,8 +100,8 @@ namespace Player
             Build.Obj("arrows", grid.cell, typeof(Animator), typeof(CellArrows), typeof(SpriteRenderer));
             grid.border_h_left = Prefab("border_h_left", new Vector2(W, W), typeof(Border));
             grid.border_h_right = Prefab("border_h_right", new Vector2(W, W), typeof(Border));
-            grid.border_v_up = Prefab("border_v_up", new Vector2(W, W), typeof(Border));
-            grid.border_v_down = Prefab("border_v_down", new Vector2(W, W), typeof(Border));
+            grid.border_v_up = Prefab("border_v_up", new Vector2(W, W));
+            grid.border_v_down = Prefab("border_v_down", new Vector2(W, W));
             grid.cellsParent = Build.Obj("cells").transform;
             grid.bordersParent = Build.Obj("borders").transform;
 
