@@ -94,23 +94,17 @@ namespace Player
             return t;
         }
 
-        static bool Shown(Transform t)
-        {
-            for (; t; t = t.parent)
-            {
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group && group.alpha <= 0f) return false;
-            }
-            return true;
-        }
+        static bool Shown(Transform t) => EveryGroupAbove(t, group => group.alpha > 0f);
 
         /// <summary>As in Unity, a Button takes no click under a CanvasGroup that is not interactable or does not block raycasts.</summary>
-        static bool Clickable(Transform t)
+        static bool Clickable(Transform t) => EveryGroupAbove(t, group => group.interactable && group.blocksRaycasts);
+
+        static bool EveryGroupAbove(Transform t, Func<CanvasGroup, bool> holds)
         {
             for (; t; t = t.parent)
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group && !(group.interactable && group.blocksRaycasts)) return false;
+                if (group && !holds(group)) return false;
             }
             return true;
         }
