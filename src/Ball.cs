@@ -48,7 +48,7 @@ public class Ball : MonoBehaviour
 	{
 		currentType = string.Empty;
 		transform.localPosition = new Vector3(START_GAME_POSITION.x, START_GAME_POSITION.y, transform.localPosition.z);
-		transform.localRotation = new Quaternion(0, 0, 0, 0);
+		transform.localRotation = Quaternion.identity;
 		
 		EventFight.OnStartFightEvent += StartFight;
 		EventFight.OnEndFightEvent += EndFight;

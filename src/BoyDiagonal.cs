@@ -28,7 +28,7 @@ public class BoyDiagonal : MonoBehaviour {
         trs[0].localPosition = new Vector3(0, 0, trs[0].localPosition.z);
         trs[1].localPosition = new Vector3(distance.x, 0, trs[1].localPosition.z);
         trs[2].localPosition = new Vector3(distance.x / 2, distance.y / 2, trs[2].localPosition.z);        
-        trs[3].localPosition = new Vector3(distance.x / 2, -distance.y / 2, trs[2].localPosition.z);
+        trs[3].localPosition = new Vector3(distance.x / 2, -distance.y / 2, trs[3].localPosition.z);
     }
 
     void OnEnable() {

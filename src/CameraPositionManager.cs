@@ -68,7 +68,8 @@ public class CameraPositionManager : MonoBehaviour {
                 newPosition.x = borders[0].x;
             } else if (newPosition.x > borders[1].x) {
                 newPosition.x = borders[1].x;
-            }else if(newPosition.y > borders[1].y) {
+            }
+            if(newPosition.y > borders[1].y) {
                 newPosition.y = borders[1].y;
             }
             // Slerp clamps t to 1, and deltaTime * 1000 exceeds 1 for any frame longer than 1 ms
@@ -91,7 +92,8 @@ public class CameraPositionManager : MonoBehaviour {
                 newPosition.x = borders[0].x;
             } else if (newPosition.x > borders[1].x) {
                 newPosition.x = borders[1].x;
-            } else if (newPosition.y > borders[1].y) {
+            }
+            if (newPosition.y > borders[1].y) {
                 newPosition.y = borders[1].y;
             }
             thisTransform.position = Vector3.Slerp(this.transform.position, newPosition, Time.deltaTime * multiply);
@@ -124,7 +126,8 @@ public class CameraPositionManager : MonoBehaviour {
             newPosition.x = borders[0].x;
         } else if (newPosition.x > borders[1].x) {
             newPosition.x = borders[1].x;
-        } else if (newPosition.y > borders[1].y) {
+        }
+        if (newPosition.y > borders[1].y) {
             newPosition.y = borders[1].y;
         }
         thisTransform.position = newPosition;

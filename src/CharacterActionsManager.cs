@@ -9,8 +9,8 @@ public class CharacterActionsManager : MonoBehaviour
 	private Rigidbody2D rb;
 
     const float MAX_DIFFERENCE_Y = 0.5f;
-    const float MAX_DIFFERENCE_X_BIG = 1.0f;
-    const float MAX_DIFFERENCE_X_SMALL = 3.0f;
+    const float MAX_DIFFERENCE_X_BIG = 3.0f;
+    const float MAX_DIFFERENCE_X_SMALL = 1.0f;
     bool startSet;
     bool continueSet;
 	private Animator char_h_animator;
@@ -321,7 +321,7 @@ public class CharacterActionsManager : MonoBehaviour
     bool IsBigCollisionEnable(GameObject enemy) {
         // Moving horizontally (direction y exactly zero), only the vertical gap is checked: an
         // enemy within 0.5 units above or below counts. Otherwise an enemy counts only when it is
-        // lower than the character and within 1.0 unit horizontally.
+        // lower than the character and within 3.0 units horizontally.
         if (CharacterParameters.GetCurrentDirection().y == 0) {
             if (Mathf.Abs(rb.position.y - enemy.transform.position.y) <= MAX_DIFFERENCE_Y) {
                 return true;
@@ -341,8 +341,8 @@ public class CharacterActionsManager : MonoBehaviour
     /// </summary>
     bool IsSmallCollisionEnable(GameObject enemy) {
         // Same rule as IsBigCollisionEnable, but the horizontal limit when moving vertically is
-        // 3.0 units, not 1.0. With the character at x = 2 and an enemy below at x = 4, the gap of
-        // 2 passes this check but fails the sighting check.
+        // 1.0 unit, not 3.0. With the character at x = 2 and an enemy below at x = 4, the gap of
+        // 2 passes the sighting check but fails this one.
         if (CharacterParameters.GetCurrentDirection().y == 0) {
             if (Mathf.Abs(rb.position.y - enemy.transform.position.y) <= MAX_DIFFERENCE_Y) {
                 return true;

@@ -56,7 +56,8 @@ public class Cleaning : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Borders are spawned once per instance; a non-null spawnBorders skips the respawn.
+	/// Borders are spawned once per instance until a fight recycles them; a non-null spawnBorders
+	/// skips the respawn.
 	/// </summary>
 	void SetBorders(GameObject gameObject) {
 		if (spawnBorders == null) {
@@ -94,8 +95,9 @@ public class Cleaning : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D collider) {
 		if (collider.name.Contains("cleaning_border")) {
-			// Other cleaners' borders share the name, so only this instance's pair turns it.
-			if (collider.gameObject == spawnBorders[0] || collider.gameObject == spawnBorders[1]) {
+			// Other cleaners' borders share the name, so only this instance's pair turns it; after a
+			// fight it has none.
+			if (spawnBorders != null && (collider.gameObject == spawnBorders[0] || collider.gameObject == spawnBorders[1])) {
 				ChangeDirection();
 				
 			}
@@ -125,11 +127,12 @@ public class Cleaning : MonoBehaviour {
 	void StartFight(GameObject enemy) {
 		if (gameObject == enemy) {
 			rb.Sleep();
-			// The borders are recycled on fight; spawnBorders is still non-null, so SetBorders
-			// will not respawn them.
+			// The borders are recycled on fight; clearing spawnBorders lets SetBorders spawn new
+			// ones when the block brings this cleaner back.
 			for (int i = 0; i < spawnBorders.Length; i++) {
 				spawnBorders[i].Recycle();
 			}
+			spawnBorders = null;
 		}
 	}
 

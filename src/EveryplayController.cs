@@ -26,12 +26,13 @@ public class EveryplayController : MonoBehaviour
 
 	/// <summary>
 	/// Called on every permission answer. A start deferred by EveryplayFaceCamRequest is retried
-	/// here, and the pending flag clears only once a session is actually running.
+	/// here once permission is granted, and the pending flag clears only once a session is
+	/// actually running.
 	/// </summary>
 	void FaceCamRecordingPermission(bool granted)
 	{
 		faceCamPermissionGranted = granted;
-		if (startFaceCamWhenPermissionGranted)
+		if (startFaceCamWhenPermissionGranted && granted)
 		{
 			Everyplay.FaceCamStartSession();
 			if (Everyplay.FaceCamIsSessionRunning())

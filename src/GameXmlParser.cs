@@ -134,7 +134,7 @@ public class GameXmlParser : MonoBehaviour {
 			}
 			for (int j = 0; j < texts_mesh.Length; j++) {
 				if (element_id.InnerText == texts_mesh [j].text) {
-					texts_mesh [j].text = element_text.InnerText;
+					texts_mesh [j].text = element_text.InnerText.Replace("\\n","\n");
 				}
 			}
 		}

@@ -323,12 +323,13 @@ public class GlobalManager : MonoBehaviour {
 	{
 		int[] currentArrTime = new int[6];
 
-		int year = DateTime.Now.Year;
-		int month = DateTime.Now.Month;
-		int day = DateTime.Now.Day;
-		int hour = DateTime.Now.Hour;
-		int minute = DateTime.Now.Minute;
-		int second = DateTime.Now.Second;
+		DateTime now = DateTime.Now;
+		int year = now.Year;
+		int month = now.Month;
+		int day = now.Day;
+		int hour = now.Hour;
+		int minute = now.Minute;
+		int second = now.Second;
 		currentArrTime[0] = year;
 		currentArrTime[1] = month;
 		currentArrTime[2] = day;

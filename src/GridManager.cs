@@ -155,6 +155,7 @@ public class GridManager : MonoBehaviour
                 number[0]++;
                 number[1] = 0;
                 AddCell(number, cellPosition);
+                number[1]++;
                 // Records the lowest row number and its y so CellManager can continue the grid
                 // below it.
                 CellManager.SetLastNumber(number[0]);

@@ -140,8 +140,8 @@ public class ReplayUIManager : MonoBehaviour {
             int[] time = GlobalManager.GetLeftTime();
             textBonus.text = "str_menu_ads_title_3";
 	       	gameXmlParser.UpdateText (); 
-	        // The parts are joined without padding: {4, 5} shows as "4:5".
-	        textTime.text = time[0].ToString() + ":" + time[1].ToString();
+	        // Seconds are padded to two digits: {4, 5} shows as "4:05".
+	        textTime.text = time[0].ToString() + ":" + time[1].ToString("00");
         }
 	}
 	

@@ -27,6 +27,7 @@ public class Serialization : MonoBehaviour {
 		Debug.Log("jsonStringtResponse = " + jsonStringResponse);
 		// Replaces the current profile, so the picture URL is empty until VKProfileDataParse runs.
 		GlobalManager.currentProfile = new SocialProfile ();
+		GlobalManager.currentProfile.userId = jsonListResponse ["id"].ToString ();
 		GlobalManager.currentProfile.firstName = jsonListResponse ["first_name"].ToString ();
 		GlobalManager.currentProfile.lastName = jsonListResponse ["last_name"].ToString ();
 		Debug.Log ("currentProfile name = " + jsonListResponse ["first_name"].ToString () + " " + jsonListResponse ["last_name"].ToString ());

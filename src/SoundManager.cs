@@ -159,7 +159,7 @@ public class SoundManager : MonoBehaviour {
     void StopPlayingMoveSound()
     {
         // Every name in this range is looked up, so each clip must exist even if it never played.
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < 14; i++)
         {
             if (sounds["aud_granny_move_" + (i + 1).ToString()].isPlaying)
             {

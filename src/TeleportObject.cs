@@ -42,7 +42,7 @@ public class TeleportObject: MonoBehaviour {
     void SetStart() {
         Vector3 position = points[0].position + offset;
         // Two cells further forward than floor objects: cell 1 gives z = (-1-2)*6 = -18.
-        transform.position = new Vector3(position.x, position.y, (-Common.Methods.GetCellIndex(transform.position) - 2) * 6);
+        transform.position = new Vector3(position.x, position.y, (-Common.Methods.GetCellIndex(position) - 2) * 6);
         Invoke("StartTeleport", changeTime);
         SetStartMovingParameters();
     }

@@ -48,7 +48,8 @@ public class VKPictureLoader : MonoBehaviour {
 		yield return www;
 		
 		// The callback runs before this increment, so it sees only the downloads finished earlier.
-		callback(profileId, www.texture);
+		// A failed download stores no picture.
+		callback(profileId, string.IsNullOrEmpty(www.error) ? www.texture : null);
 
 		countLoadTexFriends++;
 	}
@@ -97,7 +98,7 @@ public class VKPictureLoader : MonoBehaviour {
 		// Skips the download when there is no URL or a picture is already loaded.
 		if(GlobalManager.currentProfile.urlPic != string.Empty && GlobalManager.currentProfile.texPic == null)
 		{
-			LoadPictureFriendsURL(GlobalManager.currentProfile.userId, GlobalManager.currentProfile.urlPic, LoadPictureProfileCallbackAfterDataSocial);
+			LoadPictureProfileURL(GlobalManager.currentProfile.userId, GlobalManager.currentProfile.urlPic, LoadPictureProfileCallbackAfterDataSocial);
 		}
 	}
 
@@ -106,7 +107,7 @@ public class VKPictureLoader : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 
-		callback(profileId, www.texture);
+		callback(profileId, string.IsNullOrEmpty(www.error) ? www.texture : null);
 	}
 
 	void LoadPictureProfileURL(string profileId, string url, LoadPictureCallback callback)

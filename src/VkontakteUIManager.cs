@@ -332,36 +332,50 @@ public class VkontakteUIManager : MonoBehaviour {
 
 			// Buttons are named with the 1-based friend index, so reopening reuses existing
 			// buttons instead of spawning duplicates.
-			if(!inviteList.FindChild("UI_panel_vk_invite_content_button_invite_" + (i + 1)))
+			Transform existing = inviteList.FindChild("UI_panel_vk_invite_content_button_invite_" + (i + 1));
+			GameObject button = existing ? existing.gameObject : null;
+			if(!existing)
 			{
-				GameObject button = ObjectPoolExtensions.Spawn(buttonInviteVkontakte);
+				button = ObjectPoolExtensions.Spawn(buttonInviteVkontakte);
 				
 				button.name = "UI_panel_vk_invite_content_button_invite_" + (i + 1);
 				// Setting parent keeps the world transform, so the scale is reset to 1 on the next
 				// line.
 				button.GetComponent<RectTransform>().parent = inviteList.GetComponent<RectTransform>();
 				button.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-				
-				Debug.Log(GlobalManager.friendList[i].userId);
-				
-				// A non-numeric userId throws FormatException, and one beyond int range throws
-				// OverflowException.
-				int number = System.Convert.ToInt32(GlobalManager.friendList[i].userId);
-				
-				button.GetComponent<InterfaceButton>().parameter = number;
-
-				RawImage raw = button.GetComponentInChildren<RawImage>();
-				raw.texture = GlobalManager.friendList[i].texPic;
-
-				Text txt = button.GetComponentInChildren<Text>();
-				txt.text = GlobalManager.friendList[i].firstName + " " + GlobalManager.friendList[i].lastName;
-
-				// The first index seen for a userId is kept.
-				if(!friends.ContainsKey(number))
-				{
-					friends.Add(number, i);
-				}
 			}
+			else if(currentProfile.userId == GlobalManager.currentProfile.userId)
+			{
+				// The same profile's buttons are kept as they are, hidden ones included.
+				continue;
+			}
+			else
+			{
+				// A button left from another profile's list shows this list's friend.
+				button.SetActive(true);
+			}
+			
+			Debug.Log(GlobalManager.friendList[i].userId);
+			
+			// A non-numeric userId throws FormatException, and one beyond int range throws
+			// OverflowException.
+			int number = System.Convert.ToInt32(GlobalManager.friendList[i].userId);
+			
+			button.GetComponent<InterfaceButton>().parameter = number;
+
+			RawImage raw = button.GetComponentInChildren<RawImage>();
+			raw.texture = GlobalManager.friendList[i].texPic;
+
+			Text txt = button.GetComponentInChildren<Text>();
+			txt.text = GlobalManager.friendList[i].firstName + " " + GlobalManager.friendList[i].lastName;
+
+			// The index in the current list is kept.
+			friends[number] = i;
+		}
+		// Buttons left from a longer list of another profile are hidden.
+		for(int i = countFrineds; i < inviteList.childCount; i++)
+		{
+			inviteList.GetChild(i).gameObject.SetActive(false);
 		}
 		
 		EventHideInterfacePanel.Publish(Interface.Panels.Wait, "invitelist", true);

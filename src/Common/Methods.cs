@@ -230,6 +230,7 @@ namespace Common
 
 					string destPath = Application.persistentDataPath + "/" + nameFile + expansion;
 					File.WriteAllBytes(destPath, local.bytes);
+					local.Dispose();
 
 					fileName = destPath;
 				}

@@ -132,11 +132,14 @@ namespace UnityEngine
         public bool isDone => true;
         public byte[] bytes { get; } = new byte[0];
         public Texture2D texture => new Texture2D(2, 2);
+        public string error { get; }
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (!path.Contains("://") && File.Exists(path)) bytes = File.ReadAllBytes(path);
+            else error = "cannot read " + url;
         }
+        public void Dispose() { }
     }
 
     public class AndroidJavaObject

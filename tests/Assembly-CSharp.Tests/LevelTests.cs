@@ -99,6 +99,26 @@ public class LevelTests
     }
 
     [Fact]
+    public void ACleaningLadyFoughtOnSightGetsNewBordersWhenHerBlockComesBack()
+    {
+        TestHost.Start("test");
+        GameObject cleaning = Obj("cleaning");
+        TestHost.Wait(0.5f);
+        EventGetWeapon.Publish(1);
+        EventCharacterEnterTrigger.Publish(Granny, cleaning);
+        Assert.Equal(S.fightRight, State);
+        TestHost.Wait(3f);
+        Assert.False(cleaning.activeSelf);
+        GameObject block = cleaning.transform.parent.parent.gameObject;
+        Block prefab = Obj("scripts").GetComponent<BlocksManager>().blocksPrefabs[0];
+        block.Recycle();
+        prefab.Generate();
+        Assert.Same(block, prefab.gameObject.Spawn(block.transform.position));
+        Assert.True(cleaning.activeSelf);
+        Assert.True(Has(-1.15f, 0.25f, "cleaning_border") && Has(2.15f, 0.25f, "cleaning_border"));
+    }
+
+    [Fact]
     public void WithoutAWeaponTheGrannyDiesOnTheCleaningLady()
     {
         TestHost.Start("test");
@@ -124,6 +144,8 @@ public class LevelTests
     public void RowsPassingTheTopAreRecycledBelow()
     {
         TestHost.Start("test");
+        Vector2 top = GridManager.GetBorders()[1] - new Vector2(0.75f, 0.25f);
+        Assert.Equal(CellAt(top.x, top.y).GetNumber()[1], CellAt(top.x, top.y - 0.5f).GetNumber()[1]);
         Taps(Enumerable.Repeat("button_down", 14).ToArray());
         TestHost.Wait(2f);
         for (int i = 0; i < 20; i++) { TestHost.Wait(0.5f); Taps("button_down", "button_down"); }
@@ -176,6 +198,24 @@ public class LevelTests
             EventCheckDirection.Publish(cell.transform.GetChild(0).gameObject, Granny);
             Assert.Equal(expected, State);
         }
+    }
+
+    [Fact]
+    public void GoingDownAnEnemyBelowTwoAcrossIsSeenButNotTouched()
+    {
+        TestHost.Start("test");
+        TestHost.Wait(0.5f);
+        Cell cell = CellAt(6.25f, 2.25f);
+        EventCreateTile.Publish(cell.transform.position, Vector2.down, cell);
+        cell.SetDirection(Vector2.down);
+        EventCheckDirection.Publish(cell.transform.GetChild(0).gameObject, Granny);
+        GameObject cleaning = Obj("cleaning");
+        cleaning.transform.position = Granny.transform.position + new Vector3(2f, -1f, 0f);
+        EventCharacterEnterTrigger.Publish(Granny, cleaning.transform.GetChild(2).gameObject);
+        Assert.Equal(S.moveDown, State);
+        EventGetWeapon.Publish(1);
+        EventCharacterEnterTrigger.Publish(Granny, cleaning);
+        Assert.NotEqual(S.moveDown, State);
     }
 
     [Fact]

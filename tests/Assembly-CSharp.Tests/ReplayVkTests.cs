@@ -214,4 +214,51 @@ public class ReplayVkTests
         Assert.Equal("1002", VKontakte.Invites.Last());
         Assert.False(first.activeSelf);
     }
+
+    [Fact]
+    public void InviteListOfAnotherVkAccountReplacesTheFirstOnesFriends()
+    {
+        VkontakteUIManager vk = Vk();
+        Press("vk_vkontakte");
+        Press("vk_invite");
+        Assert.Equal(3, vk.inviteList.childCount);
+        Press("vk_back");
+        Press("vk_logout");
+        TestHost.Wait(0.5f);
+        FieldInfo account = typeof(VKontakte).Assembly.GetType("StandInAccount").GetField("data", BindingFlags.NonPublic | BindingFlags.Static);
+        account.SetValue(null, LitJson.JsonMapper.ToObject(@"{ ""id"": 2001, ""first_name"": ""Dina"", ""last_name"": ""Other"", ""picture"": ""account.png"",
+            ""friends"": [ { ""id"": 1003, ""first_name"": ""Vera"", ""last_name"": ""Friend"" }, { ""id"": 2002, ""first_name"": ""Egor"", ""last_name"": ""Friend"" } ] }"));
+        try
+        {
+            Press("vk_vkontakte");
+            Press("vk_invite");
+            GameObject first = Obj("UI_panel_vk_invite_content_button_invite_1");
+            Assert.Equal("Vera Friend", first.GetComponentInChildren<Text>().text);
+            Assert.False(vk.inviteList.GetChild(2).gameObject.activeSelf);
+            Press("UI_panel_vk_invite_content_button_invite_1");
+            Assert.Equal("1003", VKontakte.Invites.Last());
+            Assert.False(first.activeSelf);
+            Assert.True(vk.inviteList.GetChild(1).gameObject.activeSelf);
+        }
+        finally
+        {
+            account.SetValue(null, null);
+        }
+    }
+
+    [Fact]
+    public void ProfileAndFriendsPicturesLoadingTogetherAllArrive()
+    {
+        Vk();
+        Press("vk_vkontakte");
+        Press("vk_invite");
+        VKPictureLoader loader = Obj("save").GetComponent<VKPictureLoader>();
+        GlobalManager.currentProfile.texPic = null;
+        for (int i = 0; i < GlobalManager.friendList.Length; i++) GlobalManager.friendList[i].texPic = null;
+        loader.LoadPictureProfileHandler();
+        loader.LoadPictureFriendsListHandler();
+        TestHost.Wait(0.5f);
+        Assert.NotNull(GlobalManager.currentProfile.texPic);
+        Assert.All(GlobalManager.friendList, friend => Assert.NotNull(friend.texPic));
+    }
 }
