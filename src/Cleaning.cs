@@ -125,7 +125,7 @@ public class Cleaning : MonoBehaviour {
 	}
 
 	void StartFight(GameObject enemy) {
-		if (gameObject == enemy) {
+		if (gameObject == enemy || smallCollider == enemy) {
 			rb.Sleep();
 			// The borders are recycled on fight; clearing spawnBorders lets SetBorders spawn new
 			// ones when the block brings this cleaner back.
@@ -137,7 +137,7 @@ public class Cleaning : MonoBehaviour {
 	}
 
 	void EndFight(GameObject enemy) {
-		if (gameObject == enemy) {
+		if (gameObject == enemy || smallCollider == enemy) {
 			rb.Sleep();
 		}
 	}

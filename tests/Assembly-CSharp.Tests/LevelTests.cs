@@ -92,7 +92,10 @@ public class LevelTests
         Taps("button_right", "button_right", "button_right");
         TestHost.Wait(2f);
         Assert.True(WeaponManager.HasWeapon());
-        TestHost.Wait(3.1f);
+        TestHost.Wait(1.7f);
+        Assert.Equal(S.fightRight, State);
+        Assert.Equal(0f, cleaning.GetComponent<Rigidbody2D>().velocity.x);
+        TestHost.Wait(1.4f);
         Assert.False(cleaning.activeSelf);
         Assert.False(WeaponManager.HasWeapon());
         Assert.Contains(State, new[] { S.moveLeft, S.moveRight });
