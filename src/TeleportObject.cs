@@ -140,7 +140,7 @@ public class TeleportObject: MonoBehaviour {
     }
 
     void StartFight(GameObject fightObject) {
-        if (fightObject == gameObject) {
+        if (fightObject == gameObject || fightObject == smallCollider) {
             fight = true;
             stay = false;
             // Cancels the pending teleport and recycles the points, ending the cycle for this
@@ -153,7 +153,7 @@ public class TeleportObject: MonoBehaviour {
     }
 
     void EndFight(GameObject fightObject) {
-        if (fightObject == gameObject) {
+        if (fightObject == gameObject || fightObject == smallCollider) {
             fight = false;
             stay = false;
         }

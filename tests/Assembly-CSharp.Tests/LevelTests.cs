@@ -122,6 +122,21 @@ public class LevelTests
     }
 
     [Fact]
+    public void AGhostFoughtOnTouchStopsPacing()
+    {
+        TestHost.Start("test");
+        TestHost.Wait(0.5f);
+        GameObject ghost = Obj("ghost");
+        ghost.transform.position = new Vector3(Granny.transform.position.x + 0.5f, Granny.transform.position.y, ghost.transform.position.z);
+        EventGetWeapon.Publish(1);
+        EventCharacterEnterTrigger.Publish(Granny, ghost.transform.GetChild(4).gameObject);
+        Assert.Equal(S.fightRight, State);
+        Vector3 at = ghost.transform.position;
+        TestHost.Wait(0.1f);
+        Assert.Equal(at, ghost.transform.position);
+    }
+
+    [Fact]
     public void WithoutAWeaponTheGrannyDiesOnTheCleaningLady()
     {
         TestHost.Start("test");
