@@ -71,7 +71,7 @@ public class CharacterHandlersManager : MonoBehaviour
 	{
 		StayHandler();
 		weapon.SetActive(false);
-		InvokeRepeating("PlayMoveSound", 5f, 5f);
+		InvokeRepeating("PlayMoveSound", MOVE_SOUND_TIME, MOVE_SOUND_TIME);
 	}
 
 	private void OnEnable()
@@ -151,16 +151,15 @@ public class CharacterHandlersManager : MonoBehaviour
 	{
 		print("PublishContinueEvents start");
 		// Vertical distance from where she fell or died to her spawn height on the next start
-		// floor; the 1.235 matches START_FLOOR_OFFSET_Y. Example: floor at y -20, death at y -4
-		// gives -20 + 1.235 + 4 = -14.765.
-		float num = floor.transform.position.y + 1.235f - deathPosition;
-		print("characterPositionDifference = " + num);
+		// floor. Example: floor at y -20, death at y -4 gives -20 + 1.235 + 4 = -14.765.
+		float characterPositionDifference = floor.transform.position.y + START_FLOOR_OFFSET_Y - deathPosition;
+		print("characterPositionDifference = " + characterPositionDifference);
 		// Whole tile rows covered by that distance, truncated, so a partial row adds no cell line.
-		int num2 = (int)(Mathf.Abs(num) / TileManager.GetTileSize("v").y);
+		int cellsLinesCount = (int)(Mathf.Abs(characterPositionDifference) / TileManager.GetTileSize("v").y);
 		// Cells are reset before new lines are added, so the loop below rebuilds them downward
 		// from the last position.
 		EventResetCells.Publish();
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < cellsLinesCount; i++)
 		{
 			// Each added line moves the last cell position down one vertical tile height before
 			// the line event, so lines stack below.
@@ -168,8 +167,8 @@ public class CharacterHandlersManager : MonoBehaviour
 			EventAddCellsLine.Publish();
 		}
 		// Border lines are counted separately because border size may differ from tile height.
-		int num3 = (int)(Mathf.Abs(num) / GridManager.GetBorderSize());
-		for (int j = 0; j < num3; j++)
+		int bordersLinesCount = (int)(Mathf.Abs(characterPositionDifference) / GridManager.GetBorderSize());
+		for (int j = 0; j < bordersLinesCount; j++)
 		{
 			GridManager.AddLastBorderPosition();
 			EventAddBordersLine.Publish();
@@ -181,9 +180,8 @@ public class CharacterHandlersManager : MonoBehaviour
 	private void SetCharacterContinue(Transform floor)
 	{
 		print("SetCharacterContinue");
-		// Same offsets as START_FLOOR_OFFSET_X and START_FLOOR_OFFSET_Y; z is kept so depth
-		// ordering is unchanged.
-		base.transform.position = new Vector3(floor.transform.position.x + -1.75f, floor.transform.position.y + 1.235f, base.transform.position.z);
+		// z is kept so depth ordering is unchanged.
+		transform.position = new Vector3(floor.transform.position.x + START_FLOOR_OFFSET_X, floor.transform.position.y + START_FLOOR_OFFSET_Y, transform.position.z);
 		EventSetCharacterContinue.Publish();
 		EventFinishBlock.Publish();
 		EventStartBlock.Publish(nextBlock);
@@ -192,7 +190,7 @@ public class CharacterHandlersManager : MonoBehaviour
 		actions.Continue(blocksManager.IsReload());
 		FSMManager.PublishCharacterEvent(Events.Types.CharacterStartStay, FSM);
 		// Restarts the move sound that fall and death cancelled.
-		InvokeRepeating("PlayMoveSound", 5f, 5f);
+		InvokeRepeating("PlayMoveSound", MOVE_SOUND_TIME, MOVE_SOUND_TIME);
 	}
 
 	private void StayHandler()
@@ -250,19 +248,19 @@ public class CharacterHandlersManager : MonoBehaviour
 			EventHideArrow.Publish(CharacterParameters.GetCurrentCell());
 		}
 		rb.Sleep();
-		rb.AddRelativeForce(direction * 0.6f);
+		rb.AddRelativeForce(direction * VELOCITY_COEFFICIENT);
 		// Turning only happens on a real change, so the sprite is not flipped on every step.
 		if (CharacterParameters.GetCurrentDirection() != direction)
 		{
 			ChangeDirection(direction, "look");
 		}
 		CharacterParameters.SetCurrentDirection(direction);
-		if ((bool)cell)
+		if (cell)
 		{
 			CharacterParameters.SetCurrentCell(cell.GetComponent<Cell>());
 			// Depth follows the cell's first number times 6, negative, so rows drawn later sit in
 			// front; row 3 gives z = -18.
-			base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, (float)((0 - cell.GetComponent<Cell>().GetNumber()[0]) * 6));
+			transform.position = new Vector3(transform.position.x, transform.position.y, -cell.GetComponent<Cell>().GetNumber()[0] * 6);
 		}
 	}
 
@@ -270,7 +268,7 @@ public class CharacterHandlersManager : MonoBehaviour
 	{
 		if (direction == Vector2.left)
 		{
-			SetSprites(value: true);
+			SetSprites(true);
 			if (typeDirection == "look")
 			{
 				CharacterParameters.SetCurrentLookDirection(direction);
@@ -282,7 +280,7 @@ public class CharacterHandlersManager : MonoBehaviour
 		}
 		else if (direction == Vector2.right)
 		{
-			SetSprites(value: false);
+			SetSprites(false);
 			if (typeDirection == "look")
 			{
 				CharacterParameters.SetCurrentLookDirection(direction);
@@ -306,13 +304,13 @@ public class CharacterHandlersManager : MonoBehaviour
 	{
 		if (value)
 		{
-			base.transform.localScale = new Vector3(-1f, 1f, 1f);
+			transform.localScale = new Vector3(-1f, 1f, 1f);
 			colliderBig.localRotation = Quaternion.Euler(0f, 180f, 0f);
 			colliderCenter.localRotation = Quaternion.Euler(0f, 180f, 0f);
 		}
 		else
 		{
-			base.transform.localScale = new Vector3(1f, 1f, 1f);
+			transform.localScale = new Vector3(1f, 1f, 1f);
 			colliderBig.localRotation = Quaternion.Euler(0f, 0f, 0f);
 			colliderCenter.localRotation = Quaternion.Euler(0f, 0f, 0f);
 		}
@@ -363,58 +361,57 @@ public class CharacterHandlersManager : MonoBehaviour
 	/// </summary>
 	private void StartBlow()
 	{
-		Vector2 vector = Vector2.zero;
-		Vector2 vector2 = Vector2.zero;
-		Vector2 vector3 = CharacterParameters.GetCurrentEnemy().transform.position;
-		Vector2 vector4 = vector3 - rb.position;
-		GameObject gameObject = wave_h;
-		AttachObject component = CharacterParameters.GetCurrentEnemy().GetComponent<AttachObject>();
+		Vector2 halfDistance = Vector2.zero;
+		Vector2 wavePosition = Vector2.zero;
+		Vector2 enemyPosition = CharacterParameters.GetCurrentEnemy().transform.position;
+		Vector2 distance = enemyPosition - rb.position;
+		GameObject wave = wave_h;
+		AttachObject attachObject = CharacterParameters.GetCurrentEnemy().GetComponent<AttachObject>();
 		if (CharacterParameters.GetCurrentFightDirection() == Vector2.right)
 		{
-			vector.x = vector4.x / 2f;
-			if (rb.position.x + vector.x > vector3.x - component.GetSize().x / 2f)
+			halfDistance.x = distance.x / 2f;
+			if (rb.position.x + halfDistance.x > enemyPosition.x - attachObject.GetSize().x / 2f)
 			{
-				vector2.x = vector3.x - component.GetSize().x / 2f;
-				vector2.y = vector3.y;
+				wavePosition.x = enemyPosition.x - attachObject.GetSize().x / 2f;
+				wavePosition.y = enemyPosition.y;
 			}
 			else
 			{
-				vector2.x = rb.position.x + vector.x;
-				vector2.y = vector3.y;
+				wavePosition.x = rb.position.x + halfDistance.x;
+				wavePosition.y = enemyPosition.y;
 			}
 		}
 		else if (CharacterParameters.GetCurrentFightDirection() == Vector2.left)
 		{
-			vector.x = vector4.x / 2f;
-			if (rb.position.x + vector.x < vector3.x + component.GetSize().x / 2f)
+			halfDistance.x = distance.x / 2f;
+			if (rb.position.x + halfDistance.x < enemyPosition.x + attachObject.GetSize().x / 2f)
 			{
-				vector2.x = vector3.x + component.GetSize().x / 2f;
-				vector2.y = vector3.y;
+				wavePosition.x = enemyPosition.x + attachObject.GetSize().x / 2f;
+				wavePosition.y = enemyPosition.y;
 			}
 			else
 			{
-				vector2.x = rb.position.x + vector.x;
-				vector2.y = vector3.y;
+				wavePosition.x = rb.position.x + halfDistance.x;
+				wavePosition.y = enemyPosition.y;
 			}
 		}
 		else if (CharacterParameters.GetCurrentFightDirection() == Vector2.down)
 		{
-			vector.y = vector4.y / 2f;
-			if (rb.position.y + vector.y < vector3.y + component.GetSize().y / 2f)
+			halfDistance.y = distance.y / 2f;
+			if (rb.position.y + halfDistance.y < enemyPosition.y + attachObject.GetSize().y / 2f)
 			{
-				vector2.y = vector3.y + component.GetSize().y / 2f;
-				vector2.x = vector3.x;
+				wavePosition.y = enemyPosition.y + attachObject.GetSize().y / 2f;
+				wavePosition.x = enemyPosition.x;
 			}
 			else
 			{
-				vector2.y = rb.position.y + vector.y;
-				vector2.x = vector3.x;
+				wavePosition.y = rb.position.y + halfDistance.y;
+				wavePosition.x = enemyPosition.x;
 			}
 			// Only the downward attack uses the vertical wave.
-			gameObject = wave_v;
+			wave = wave_v;
 		}
-		GameObject obj = gameObject.Spawn(new Vector3(vector2.x, vector2.y, gameObject.transform.position.z));
-		obj.GetComponent<Wave>().StartBlow(CharacterParameters.GetCurrentFightDirection(), CharacterParameters.GetCurrentEnemy());
+		wave.Spawn(new Vector3(wavePosition.x, wavePosition.y, wave.transform.position.z)).GetComponent<Wave>().StartBlow(CharacterParameters.GetCurrentFightDirection(), CharacterParameters.GetCurrentEnemy());
 		CancelInvoke("PlayMoveSound");
 		sounds.PlayGrannyFightSound();
 	}
@@ -439,7 +436,7 @@ public class CharacterHandlersManager : MonoBehaviour
 		{
 			FSMManager.PublishCharacterEventWithObject(Events.Types.ContinueDirectoryDown, FSM, null);
 		}
-		InvokeRepeating("PlayMoveSound", 5f, 5f);
+		InvokeRepeating("PlayMoveSound", MOVE_SOUND_TIME, MOVE_SOUND_TIME);
 	}
 
 	private void FallHandler()
@@ -447,10 +444,10 @@ public class CharacterHandlersManager : MonoBehaviour
 		print("FallHandler");
 		// The fall height is stored so PublishContinueEvents can work out how far the grid must
 		// extend.
-		deathPosition = base.transform.position.y;
+		deathPosition = transform.position.y;
 		rb.Sleep();
 		// Depth is placed 6 in front of the camera so the falling sprite draws over the tiles.
-		base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, Camera.main.transform.position.z + 6f);
+		transform.position = new Vector3(transform.position.x, transform.position.y, Camera.main.transform.position.z + 6f);
 		rb.gravityScale = 1f;
 		rb.AddRelativeForce(Vector2.down * 1.5f);
 		animator.SetTrigger("start_fall");
@@ -507,14 +504,14 @@ public class CharacterHandlersManager : MonoBehaviour
 
 	private void Death(GameObject enemy)
 	{
-		deathPosition = base.transform.position.y;
+		deathPosition = transform.position.y;
 		rb.Sleep();
 		if (!animatorWeapon.GetCurrentAnimatorStateInfo(0).IsName("default"))
 		{
 			animatorWeapon.SetTrigger("restart");
 		}
 		animator.SetTrigger("start_death");
-		if ((bool)enemy)
+		if (enemy)
 		{
 			EventCharacterDeath.Publish(enemy);
 		}
