@@ -25,10 +25,10 @@ public class ButtonSkin : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		objectCost = base.transform.GetChild(0).gameObject;
-		objectCheckmark = base.transform.GetChild(2).gameObject;
+		objectCost = transform.GetChild(0).gameObject;
+		objectCheckmark = transform.GetChild(2).gameObject;
 		textCost = objectCost.GetComponentInChildren<Text>();
-		textState = base.transform.GetChild(1).GetComponent<Text>();
+		textState = transform.GetChild(1).GetComponent<Text>();
 		buttonImage = GetComponent<Image>();
 		buttonButton = GetComponent<Button>();
 		gameXmlParser = GameObject.Find("scripts").GetComponent<GameXmlParser>();
@@ -38,18 +38,18 @@ public class ButtonSkin : MonoBehaviour
 	{
 		if (enable)
 		{
-			objectCost.SetActive(value: false);
+			objectCost.SetActive(false);
 			// The selected skin shows only a checkmark and the button cannot be clicked.
 			if (selected)
 			{
-				objectCheckmark.SetActive(value: true);
-				textState.gameObject.SetActive(value: false);
+				objectCheckmark.SetActive(true);
+				textState.gameObject.SetActive(false);
 				buttonImage.enabled = false;
 				buttonButton.interactable = false;
 				return;
 			}
-			objectCheckmark.SetActive(value: false);
-			textState.gameObject.SetActive(value: true);
+			objectCheckmark.SetActive(false);
+			textState.gameObject.SetActive(true);
 			// The text is a key; UpdateText then swaps it for the localized string.
 			textState.text = "str_menu_custom_skin_select";
 			buttonImage.enabled = true;
@@ -59,9 +59,9 @@ public class ButtonSkin : MonoBehaviour
 		else
 		{
 			buttonImage.enabled = true;
-			objectCost.SetActive(value: true);
-			objectCheckmark.SetActive(value: false);
-			textState.gameObject.SetActive(value: false);
+			objectCost.SetActive(true);
+			objectCheckmark.SetActive(false);
+			textState.gameObject.SetActive(false);
 			// A locked skin shows its cost and no state text.
 			textCost.text = Methods.GetText(GlobalManager.GetTileSkinCost(skin));
 		}

@@ -16,7 +16,7 @@ public class CheckObjectsPositionManager : MonoBehaviour
 		rb = GetComponent<Rigidbody2D>();
 		// Смещение камеры от отслеживаемого объекта (по х и по у)
 		offset = new Vector2(0, rb.position.y - player.position.y + 2);
-		Vector2 deltaB = (Vector2)trb.localPosition;
+		Vector2 deltaB = trb.localPosition;
 		borders = GridManager.GetBorders();
 		// Child 1's local position shifts only the lower-left border.
 		borders[0] = borders[0] + offset - deltaB;

@@ -57,7 +57,7 @@ public class InterfaceButton : MonoBehaviour
 		isTouch = false;
 		// Parameter 0 normally means no parameter, but the button named button_buy_tile_0 sends
 		// its 0 anyway.
-		if (parameter != 0 || base.name.Contains("button_buy_tile_0"))
+		if (parameter != 0 || name.Contains("button_buy_tile_0"))
 		{
 			EventTouchButton.PublishWithParameter(buttonType, parameter);
 		}

@@ -177,7 +177,7 @@ public class MenuUIManager : MonoBehaviour {
 			// SetParent with false keeps these values as local coordinates, stacking rows 16 units
 			// apart, so row 48 sits at y -768.
 			Vector3 position = new Vector3(0, -16 * i, 0);
-			objs[i] = Instantiate(textCredits, position, rot) as GameObject;
+			objs[i] = Instantiate(textCredits, position, rot);
 			objs[i].name = "panel_credits_name_" + i.ToString();
 			objs[i].transform.SetParent(textsCredits.transform, false);
 			// Reads rows str_credits_name_0 through str_credits_name_48.

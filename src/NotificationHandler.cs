@@ -61,12 +61,12 @@ public class NotificationHandler : MonoBehaviour
 		if (day == DayOfWeek.Sunday || day == DayOfWeek.Saturday)
 		{
             Debug.Log("WEEKEND TIME " + day);
-			notificationTime = new TimeSpan(TIME_NOTIFICATION_HOUR_UTC_WEEKEND - currentTime.Hour, TIME_NOTIFICATION_MINUTE_UTC_WEEKEND - currentTime.Minute, 0 - currentTime.Second);
+			notificationTime = new TimeSpan(TIME_NOTIFICATION_HOUR_UTC_WEEKEND - currentTime.Hour, TIME_NOTIFICATION_MINUTE_UTC_WEEKEND - currentTime.Minute, -currentTime.Second);
 		}
 		else
 		{
             Debug.Log("WEEKDAY TIME " + day);
-			notificationTime = new TimeSpan(TIME_NOTIFICATION_HOUR_UTC_WEEKDAY - currentTime.Hour, TIME_NOTIFICATION_MINUTE_UTC_WEEKDAY - currentTime.Minute, 0 - currentTime.Second);
+			notificationTime = new TimeSpan(TIME_NOTIFICATION_HOUR_UTC_WEEKDAY - currentTime.Hour, TIME_NOTIFICATION_MINUTE_UTC_WEEKDAY - currentTime.Minute, -currentTime.Second);
 		}
 
 		return notificationTime;
