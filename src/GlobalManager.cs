@@ -729,11 +729,11 @@ public class GlobalManager : MonoBehaviour {
 		WriteSaves();
 	}
 	/// <summary>
-	/// Capped at 5; further calls change nothing and skip the write.
+	/// Capped at ADS_MAX_RUNS_COUNT; further calls change nothing and skip the write.
 	/// </summary>
 	public static void AddAdsToTablet()
 	{
-		if (player.adsForTablets < 5)
+		if (player.adsForTablets < GameManager.ADS_MAX_RUNS_COUNT)
 		{
 			player.adsForTablets += 1;
 			WriteSaves();

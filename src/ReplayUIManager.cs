@@ -161,7 +161,7 @@ public class ReplayUIManager : MonoBehaviour {
 
 			currentButtonUpdateFunction = new UpdateFunction(CoolingDownButton);
 		}
-		else if (GlobalManager.GetAdsForTablet () < 5) {
+		else if (GlobalManager.GetAdsForTablet () < GameManager.ADS_MAX_RUNS_COUNT) {
             if(!showAds) {
                 SetTitleText(1);
 			    textTime.gameObject.SetActive(false);
@@ -176,7 +176,7 @@ public class ReplayUIManager : MonoBehaviour {
                 SetTitleText(2);
                 textTime.gameObject.SetActive(false);
                 textPlay.gameObject.SetActive(true);
-                textPlay.text = GlobalManager.GetAdsForTablet().ToString() + " / " + 5.ToString();
+                textPlay.text = GlobalManager.GetAdsForTablet().ToString() + " / " + GameManager.ADS_MAX_RUNS_COUNT.ToString();
                 buttonAds.gameObject.SetActive(false);
                 buttonAds.interactable = false;
                 buttonAds.GetComponent<Animator>().Stop();
@@ -201,7 +201,7 @@ public class ReplayUIManager : MonoBehaviour {
     void SetTitleText(int index) {
         string text = gameXmlParser.GetRowText("str_menu_ads_title_" + index.ToString());
         if (text.Contains ("<param1>")) {
-		    text = text.Replace ("<param1>", 5.ToString());
+		    text = text.Replace ("<param1>", GameManager.ADS_TABLETS_COUNT.ToString());
 	    }
         textBonus.text = text;
     }
@@ -235,7 +235,7 @@ public class ReplayUIManager : MonoBehaviour {
 		gameXmlParser.UpdateText ();
 		// The key itself holds no <param1>, so this check must come after UpdateText.
 		if (textSucceess.text.Contains ("<param1>"))
-			textSucceess.text = textSucceess.text.Replace ("<param1>", 5.ToString());
+			textSucceess.text = textSucceess.text.Replace ("<param1>", GameManager.ADS_TABLETS_COUNT.ToString());
 				
 		panelSucceess.Show();
 		currentPanel = panelSucceess;
@@ -265,9 +265,9 @@ public class ReplayUIManager : MonoBehaviour {
                 // UpdateInfo then shows the new tablet total.
                 showAds = true;
                 GlobalManager.AddAdsToTablet();
-                GlobalManager.ChangePlayerTablets(5);
+                GlobalManager.ChangePlayerTablets(GameManager.ADS_TABLETS_COUNT);
 
-                Common.Methods.SendAnalyticsDataGetTablets("ads", 5);
+                Common.Methods.SendAnalyticsDataGetTablets("ads", GameManager.ADS_TABLETS_COUNT);
 
                 UpdateInfo();
                 UpdateButtonAds();
